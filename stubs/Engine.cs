@@ -213,6 +213,7 @@ namespace UnityEngine
 			building(() =>
 			{
 				copy = copy_tree(source, map);
+				copy.name = source.name + "(Clone)";
 				foreach (KeyValuePair<Object, Object> pair in map)
 					if (pair.Key is Behaviour b) copy_fields(b, (Component)pair.Value, map);
 				copy.transform.SetParent(parent, false);
