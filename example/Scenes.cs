@@ -24,6 +24,7 @@ public static class Scenes
 	public static UIButton login_button;
 	public static G_LOADING loading;
 	public static CrossMarketing cross;
+	public static PlayCoinUnityClient playcoin;
 
 	// Scene 1
 	public static GameObject character;
@@ -146,7 +147,7 @@ public static class Scenes
 			if (mode == "Shrink") { cross.shrink_object = panel; cross.b_shrink_main = main.GetComponent<Button>(); cross.b_shrink_close = close; }
 			else { cross.expand_object = panel; cross.b_expand_main = main.GetComponent<Button>(); cross.b_expand_close = close; }
 		}
-		make("PlayCoin", null, typeof(PlayCoinUnityClient));
+		playcoin = make("PlayCoin", null, typeof(PlayCoinUnityClient)).GetComponent<PlayCoinUnityClient>();
 	}
 
 	/// <summary>Scene 1: texts, locale and PlayCoin parts, sound, popup, server clients and the battle.</summary>

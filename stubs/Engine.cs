@@ -85,6 +85,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in g_objects.ToArray())
 				if (go.transform.parent is null) destroy_now(go);
+			SceneManager.reset();
 		}
 
 		/// <summary>For tests: a closed app and a fresh clock.</summary>
@@ -96,7 +97,6 @@ namespace UnityEngine
 			g_coroutines.Clear();
 			g_destroy.Clear();
 			exceptions.Clear();
-			SceneManager.reset();
 			frameCount = 0;
 			Time.time = 0;
 			Time.timeScale = 1f;
