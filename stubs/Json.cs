@@ -34,7 +34,7 @@ namespace Defective.JSON
 		public long i;
 		public string str;
 		public List<JSONObject> list = new List<JSONObject>();
-		public List<string> keys = new List<string>();
+		readonly List<string> m_keys = new List<string>();
 
 		public static JSONObject Create(string jsonString)
 		{
@@ -47,7 +47,7 @@ namespace Defective.JSON
 			if (e.ValueKind == JsonValueKind.Object)
 				foreach (JsonProperty p in e.EnumerateObject())
 				{
-					o.keys.Add(p.Name);
+					o.m_keys.Add(p.Name);
 					o.list.Add(from(p.Value));
 				}
 			else if (e.ValueKind == JsonValueKind.Array)
@@ -62,7 +62,7 @@ namespace Defective.JSON
 		/// <summary>The value under the name, or null.</summary>
 		public JSONObject GetField(string name)
 		{
-			int k = keys.IndexOf(name);
+			int k = m_keys.IndexOf(name);
 			return k < 0 ? null : list[k];
 		}
 	}

@@ -16,7 +16,6 @@ namespace UnityEngine
 	{
 		public float x, y, z;
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public Vector3(float x, float y) : this(x, y, 0) { }
 		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
 		public static Vector3 up { get { return new Vector3(0, 1, 0); } }
@@ -98,23 +97,6 @@ namespace UnityEngine
 			d = Math.Round(d, 4) % 360.0;
 			return (float)(d < 0 ? d + 360.0 : d);
 		}
-
-		public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
-		{
-			t = Mathf.Clamp01(t);
-			float dot = a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
-			if (dot < 0) { b = new Quaternion(-b.x, -b.y, -b.z, -b.w); dot = -dot; }
-			float wa = 1 - t, wb = t;
-			if (dot < 0.9995f)
-			{
-				double th = Math.Acos(dot), s = Math.Sin(th);
-				wa = (float)(Math.Sin((1 - t) * th) / s);
-				wb = (float)(Math.Sin(t * th) / s);
-			}
-			Quaternion r = new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb);
-			float n = (float)Math.Sqrt(r.x * r.x + r.y * r.y + r.z * r.z + r.w * r.w);
-			return new Quaternion(r.x / n, r.y / n, r.z / n, r.w / n);
-		}
 	}
 
 	public struct Color
@@ -122,7 +104,6 @@ namespace UnityEngine
 		public float r, g, b, a;
 		public Color(float r, float g, float b, float a = 1f) { this.r = r; this.g = g; this.b = b; this.a = a; }
 		public static Color white { get { return new Color(1, 1, 1, 1); } }
-		public override string ToString() { return string.Format("RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
 	}
 
 	public struct Color32
@@ -134,15 +115,10 @@ namespace UnityEngine
 
 	public static class Mathf
 	{
-		public const float PI = (float)Math.PI;
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static int Abs(int i) { return Math.Abs(i); }
 		public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
-		public static float Clamp(float v, float min, float max) { return Math.Clamp(v, min, max); }
 		public static float Clamp01(float v) { return Math.Clamp(v, 0f, 1f); }
-		public static float Min(float a, float b) { return Math.Min(a, b); }
-		public static float Max(float a, float b) { return Math.Max(a, b); }
-		public static float Sin(float f) { return (float)Math.Sin(f); }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 	}
 
@@ -151,6 +127,5 @@ namespace UnityEngine
 		static readonly System.Random g_random = new System.Random();
 		/// <summary>Integer range: max is exclusive, as in Unity.</summary>
 		public static int Range(int min, int max) { return max <= min ? min : g_random.Next(min, max); }
-		public static float Range(float min, float max) { return min + (float)g_random.NextDouble() * (max - min); }
 	}
 }

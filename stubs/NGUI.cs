@@ -68,7 +68,6 @@ public class UISpriteAnimation : MonoBehaviour
 
 	public int frames { get { return names().Count; } }
 	public int frameIndex { get { return m_i_index; } set { m_i_index = value; } }
-	public bool isPlaying { get { return m_b_active; } }
 
 	public void Play() { m_b_active = true; }
 

@@ -15,7 +15,6 @@ namespace UnityEngine.SceneManagement
 	public struct Scene
 	{
 		public string name { get; internal set; }
-		public int buildIndex { get; internal set; }
 	}
 
 	public static class SceneManager
@@ -34,7 +33,7 @@ namespace UnityEngine.SceneManagement
 			foreach (GameObject go in Engine.g_objects.ToArray())
 				if (go.transform.parent is null && !go.m_b_keep) Engine.destroy_now(go);
 			(string name, Action build) = g_scenes[sceneBuildIndex];
-			g_active = new Scene { name = name, buildIndex = sceneBuildIndex };
+			g_active = new Scene { name = name };
 			Debug.Log("Scene loaded: " + name);
 			Engine.building(build);
 			sceneLoaded?.Invoke(g_active, LoadSceneMode.Single);
