@@ -36,6 +36,7 @@ public static class Program
 
 		SceneManager.LoadScene(0);
 		Engine.Step(Engine.frame);
+		say("PlayCoin client " + (Scenes.playcoin ? "running" : "removed itself"));
 		Transform dialog = Scenes.canvas.transform.Find("RationaleDialog(Clone)");
 		if (dialog != null)
 		{
@@ -81,7 +82,6 @@ public static class Program
 		}
 		else
 			say("no promotion banner on this launch");
-		say("PlayCoin client " + (PlayCoinUnityClient.instance ? "running" : "removed"));
 		say("cubeA at " + Scenes.basics.cubeA.position + ", the sequence's cube at " + Scenes.sequences.target.position);
 
 		float next_hit = 2f, next_tap = 3f, end = 0;
