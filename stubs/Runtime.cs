@@ -111,9 +111,9 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		public static int width { get; private set; } = 720;
-		public static int height { get; private set; } = 1280;
-		public static void SetResolution(int w, int h, bool fullscreen) { width = w; height = h; }
+		/// <summary>A phone held upright.</summary>
+		public static int width { get { return 720; } }
+		public static int height { get { return 1280; } }
 	}
 
 	public static class Debug
