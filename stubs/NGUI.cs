@@ -67,7 +67,7 @@ public class UISpriteAnimation : MonoBehaviour
 	}
 
 	public int frames { get { return names().Count; } }
-	public int frameIndex { get { return m_i_index; } set { m_i_index = value; } }
+	public int frameIndex { get { return m_i_index; } }
 
 	public void Play() { m_b_active = true; }
 

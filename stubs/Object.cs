@@ -28,7 +28,6 @@ namespace UnityEngine
 			go.transform.root.gameObject.m_b_keep = true;
 		}
 		public static T Instantiate<T>(T original, Transform parent) where T : Object { return Engine.clone(original, parent); }
-		public override string ToString() { return name; }
 	}
 
 	public sealed class GameObject : Object
@@ -88,7 +87,7 @@ namespace UnityEngine
 		public GameObject gameObject { get { return m_go; } }
 		public Transform transform { get { return m_go.transform; } }
 		public string tag { get { return m_go.tag; } }
-		public override string name { get { return m_go.name; } set { m_go.name = value; } }
+		public override string name { get { return m_go.name; } }
 		public T GetComponent<T>() { return m_go.GetComponent<T>(); }
 	}
 

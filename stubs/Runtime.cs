@@ -242,7 +242,6 @@ namespace UnityEngine
 		}
 
 		public static string EscapeURL(string s) { return Uri.EscapeDataString(s ?? ""); }
-		public bool isDone { get { return m_task.IsCompleted; } }
 		internal void wait() { m_task.Wait(TimeSpan.FromSeconds(30)); }
 		public string error { get { wait(); return m_error; } }
 		public string text { get { wait(); return m_bytes == null ? "" : Encoding.UTF8.GetString(m_bytes); } }
@@ -270,13 +269,11 @@ namespace UnityEngine
 	public class Canvas : Behaviour { }
 	public class Collider : Component { }
 
-	/// <summary>Device stand-in: prints what would sound, and keeps the last clip played.</summary>
+	/// <summary>Device stand-in: prints what would sound.</summary>
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip;
 		public void PlayOneShot(AudioClip c)
 		{
-			clip = c;
 			Console.WriteLine("Sound: " + c.name);
 		}
 	}
@@ -290,7 +287,6 @@ namespace UnityEngine
 	/// <summary>There is no Java VM here: every call throws.</summary>
 	public class AndroidJavaObject
 	{
-		public AndroidJavaObject(string className, params object[] args) { throw new NotSupportedException(className); }
 		public void Call(string methodName, params object[] args) { throw new NotSupportedException(methodName); }
 		public T Call<T>(string methodName, params object[] args) { throw new NotSupportedException(methodName); }
 		public T CallStatic<T>(string methodName, params object[] args) { throw new NotSupportedException(methodName); }

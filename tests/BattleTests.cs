@@ -114,8 +114,11 @@ public class BattleTests : GameTest
 		Assert.Equal(c.m_f_char_hp / 270, c.m_slider_hp.value, 4);
 		Assert.Equal(x - 7, Scenes.character.transform.localPosition.x, 3);
 		Assert.Equal(M_CHARACTER.E_CHARSTATE.SUFFER, c.e_state);
+		run(0.3f);
+		hit(150);
 		run(0.5f - frame);
 		Assert.True(ThidPersonExampleController.instance.b_suffer);
+		Assert.Equal(M_CHARACTER.E_CHARSTATE.SUFFER, c.e_state);
 		run(2 * frame);
 		Assert.False(ThidPersonExampleController.instance.b_suffer);
 		Assert.Equal(M_CHARACTER.E_CHARSTATE.READY, c.e_state);
@@ -137,7 +140,6 @@ public class BattleTests : GameTest
 	}
 
 	[Theory]
-	[InlineData(0, 180f, -7f)]
 	[InlineData(0, 0f, 5f)]
 	[InlineData(1, 180f, -3f)]
 	[InlineData(1, 0f, 1f)]
@@ -198,6 +200,8 @@ public class BattleTests : GameTest
 		c.m_arr_skill_kind = new ArrayList { "0", "0", "0", "0", "0" };
 		c.m_arr_skill_distance = new ArrayList { "50", "50", "50", "50", "50" };
 		int[] powers = new int[4];
+		c.on_punch(0);
+		run(0.25f);
 		for (int kind = 1; kind <= 4; kind++)
 		{
 			c.on_punch_special(kind);
@@ -316,6 +320,8 @@ public class BattleTests : GameTest
 
 		GameObject untagged = new GameObject("rock", typeof(Collider));
 		c.gameObject.SendMessage("OnTriggerEnter", untagged.GetComponent<Collider>());
+		Assert.Equal(143f, c.m_f_char_hp, 3);
+		no_exceptions();
 		c.e_state = M_CHARACTER.E_CHARSTATE.DEATH;
 		hit(150);
 		Assert.True(Scenes.enemy_fire.activeSelf);

@@ -51,7 +51,9 @@ public class SceneTests : GameTest
 		Assert.Equal(0.2f, t.localScale.y, 3);
 		run(2);
 		Assert.InRange(Vector3.Distance(Vector3.zero, t.position), 0, 0.001f);
-		run(4.5f);
+		run(2);
+		Assert.Equal(new Vector3(4, 2, 0), t.position);
+		run(2.5f);
 		Assert.InRange(Vector3.Distance(Vector3.zero, t.position), 0, 0.001f);
 		Assert.Equal(1f, t.localScale.y, 3);
 	}
@@ -96,6 +98,7 @@ public class SceneTests : GameTest
 		Assert.Equal(language_row(30, column), l.m_label_no_buy.text);
 		Assert.Equal(language_row(228, column), l.m_label_youlose.text);
 		Assert.Equal("1000 " + language_row(211, column), l.m_label_shop_gold_item[0].text);
+		Assert.Equal("30 " + language_row(212, column), l.m_label_shop_dia_item[0].text);
 		Assert.Equal("5 " + language_row(213, column), l.m_label_shop_lightning_item[1].text);
 		Assert.Equal(language_row(217, column), l.m_label_mission_receive[0].text);
 		Assert.Equal(language_row(215, column) + (column == 2 ? " 级 2" : " LEVEL 2"), l.m_label_shop_unit_item[0].text);
