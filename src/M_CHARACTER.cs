@@ -755,8 +755,8 @@ public class M_CHARACTER : MonoBehaviour {
 				V_GAME.instance.on_bg_shake(1);
 				G_SOUND.instance.play_skill_sound(0);
 				G_SOUND.instance.on_vivrator();
-				// Power-up skill: power is doubled and halved back after 4 s. The integers come
-				// back exactly only if nothing recomputes power during those 4 s.
+				// Power-up skill: power is doubled and halved back after 4 s. A rebuild during
+				// those 4 s (draw_char_change) keeps it doubled.
 				m_i_char_power *=2;
 				
 				Invoke("reset_power_buff",4f);
@@ -1015,11 +1015,12 @@ public class M_CHARACTER : MonoBehaviour {
 
 	/// <summary>
 	/// Rebuilds stats and skills for m_i_char_no and swaps sprites to a_char_no. Callers set
-	/// m_i_char_no first, so both are the same. HP is not reloaded from the base value, but
-	/// equipment HP is added onto the current HP. Skill slots are redrawn for the new level.
+	/// m_i_char_no first, so both are the same. Full HP is rebuilt too, and the damage taken so far
+	/// is kept. A power-up still running stays doubled. Skill slots are redrawn for the new level.
 	/// </summary>
 	public void draw_char_change(int a_char_no)
 	{
+		float f_hp_lost = m_f_char_hp_first - m_f_char_hp;
 		for(int a =0; a<G_CLIENT_DATA.instance.g_json_char_get_list.Count;a++)
 		{
 			if(System.Convert.ToInt32(G_CLIENT_DATA.instance.g_json_char_get_list[a].GetField("char_no").i)==m_i_char_no)
@@ -1027,6 +1028,7 @@ public class M_CHARACTER : MonoBehaviour {
 				m_i_char_level = System.Convert.ToInt32(G_CLIENT_DATA.instance.g_json_char_get_list[a].GetField("char_level").i);
 				m_i_char_power = System.Convert.ToInt32(G_CLIENT_DATA.instance.g_json_char_get_list[a].GetField("char_power").i);
 				m_i_char_def = System.Convert.ToInt32(G_CLIENT_DATA.instance.g_json_char_get_list[a].GetField("char_def").i);
+				m_f_char_hp = System.Convert.ToInt32(G_CLIENT_DATA.instance.g_json_char_get_list[a].GetField("char_hp").i);
 			}
 		}
 
@@ -1036,6 +1038,7 @@ public class M_CHARACTER : MonoBehaviour {
 			{
 				m_i_char_power += (m_i_char_level * System.Convert.ToInt32(G_CLIENT_DATA.instance.g_json_char_set_list[a].GetField("character_up_power").i));
 				m_i_char_def += (m_i_char_level * System.Convert.ToInt32(G_CLIENT_DATA.instance.g_json_char_set_list[a].GetField("character_up_def").i));
+				m_f_char_hp += (m_i_char_level * System.Convert.ToInt32(G_CLIENT_DATA.instance.g_json_char_set_list[a].GetField("character_up_hp").i));
 				
 				string[] skillType = G_CLIENT_DATA.instance.g_json_char_set_list[a].GetField("char_skill_distance").str.Split('&');
 				
@@ -1060,13 +1063,19 @@ public class M_CHARACTER : MonoBehaviour {
 				   && System.Convert.ToInt32(G_CLIENT_DATA.instance.g_json_equip_get_list[a].GetField("equip_no").i) == System.Convert.ToInt32(G_CLIENT_DATA.instance.g_json_equip_set_list[b].GetField("equip_no").i)
 				   )
 				{
-					m_i_char_power += System.Convert.ToInt32(G_CLIENT_DATA.instance.g_json_equip_set_list[b].GetField("equip_power").i) + (System.Convert.ToInt32(G_CLIENT_DATA.instance.g_json_equip_set_list[b].GetField("equip_up_power").i)* System.Convert.ToInt32(G_CLIENT_DATA.instance.g_json_equip_get_list[a].GetField("equip_level").i));
-					m_i_char_def += System.Convert.ToInt32(G_CLIENT_DATA.instance.g_json_equip_set_list[b].GetField("equip_def").i) + (System.Convert.ToInt32(G_CLIENT_DATA.instance.g_json_equip_set_list[b].GetField("equip_up_def").i)* System.Convert.ToInt32(G_CLIENT_DATA.instance.g_json_equip_get_list[a].GetField("equip_level").i));
-					m_f_char_hp += System.Convert.ToInt32(G_CLIENT_DATA.instance.g_json_equip_set_list[b].GetField("equip_hp").i) + (System.Convert.ToInt32(G_CLIENT_DATA.instance.g_json_equip_set_list[b].GetField("equip_up_hp").i)* System.Convert.ToInt32(G_CLIENT_DATA.instance.g_json_equip_get_list[a].GetField("equip_level").i));
+					m_i_char_power += System.Convert.ToInt32(G_CLIENT_DATA.instance.g_json_equip_set_list[b].GetField("equip_power").i) + (System.Convert.ToInt32(G_CLIENT_DATA.instance.g_json_equip_set_list[b].GetField("equip_up_power").i)* System.Convert.ToInt32(G_CLIENT_DATA.instance.g_json_equip_get_list[a].GetField("equip_up").i));
+					m_i_char_def += System.Convert.ToInt32(G_CLIENT_DATA.instance.g_json_equip_set_list[b].GetField("equip_def").i) + (System.Convert.ToInt32(G_CLIENT_DATA.instance.g_json_equip_set_list[b].GetField("equip_up_def").i)* System.Convert.ToInt32(G_CLIENT_DATA.instance.g_json_equip_get_list[a].GetField("equip_up").i));
+					m_f_char_hp += System.Convert.ToInt32(G_CLIENT_DATA.instance.g_json_equip_set_list[b].GetField("equip_hp").i) + (System.Convert.ToInt32(G_CLIENT_DATA.instance.g_json_equip_set_list[b].GetField("equip_up_hp").i)* System.Convert.ToInt32(G_CLIENT_DATA.instance.g_json_equip_get_list[a].GetField("equip_up").i));
 				}
 			}
 		}
 		
+		m_f_char_hp_first = m_f_char_hp;
+		m_f_char_hp -= f_hp_lost;
+		if(IsInvoking("reset_power_buff"))
+		{
+			m_i_char_power *= 2;
+		}
 		
 		GetComponent<UISprite>().atlas = Resources.Load("char"+(a_char_no+1),typeof(UIAtlas))as UIAtlas;
 		GetComponent<UISprite>().spriteName = "char_"+string.Format("{0:00}",(a_char_no+1))+"_run_01";

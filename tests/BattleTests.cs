@@ -252,18 +252,29 @@ public class BattleTests : GameTest
 	public void skill_kind_4_turns_character_9_into_10_for_7_seconds()
 	{
 		G_CLIENT_DATA.instance.g_i_gamePlay_char = 2;
+		G_CLIENT_DATA.instance.g_json_equip_get_list.Add(JSONObject.Create(@"{""equip_char_id"":9,""equip_join"":1,""equip_no"":1,""equip_up"":2,""equip_level"":0}"));
 		M_CHARACTER c = battle();
-		Assert.Equal(40, c.m_i_char_power);
+		Assert.Equal(40 + 7, c.m_i_char_power);
+		Assert.Equal(400f, c.m_f_char_hp_first);
+		c.m_f_char_hp = 300;
 
 		c.on_punch(3);
 		Assert.Equal(10, c.m_i_char_no);
-		Assert.Equal(40 + 10 * 4, c.m_i_char_power);
+		Assert.Equal(47 + 10 * 4, c.m_i_char_power);
 		Assert.Equal("char_11_run_01", c.GetComponent<UISprite>().spriteName);
 
-		run(7 + frame);
+		// A power-up 2 s before the revert keeps its doubling over the rebuild, then ends.
+		run(5);
+		c.on_punch(2);
+		run(2 + frame);
 		Assert.Equal(9, c.m_i_char_no);
-		Assert.Equal(40, c.m_i_char_power);
+		Assert.Equal(47 * 2, c.m_i_char_power);
+		Assert.Equal(30, c.m_i_char_def);
+		Assert.Equal(400f, c.m_f_char_hp_first);
+		Assert.Equal(300f, c.m_f_char_hp);
 		Assert.Equal("char_10_run_01", c.GetComponent<UISprite>().spriteName);
+		run(2);
+		Assert.Equal(47, c.m_i_char_power);
 	}
 
 	[Fact]
