@@ -17,6 +17,8 @@ public class Plugin_UnityAD : MonoBehaviour {
     public bool m_b_buff_attack;
     int m_case;
     float f_buff_time = 1800.0f;
+    // Real time at which each buff won by an ad ends (def, speed, attack); kept across scenes, as the client's flags are.
+    static float[] g_f_buff_end = new float[3];
 
     void Awake()
     {
@@ -27,6 +29,12 @@ public class Plugin_UnityAD : MonoBehaviour {
 
         if (!instance) instance = this;
         if (!Advertisement.isInitialized) Advertisement.Initialize("YOUR_GAME_ID", false);
+    }
+    void Update()
+    {
+        if (G_CLIENT_DATA.instance.g_b_buff_def && Time.realtimeSinceStartup >= g_f_buff_end[0]) reset_buff_def();
+        if (G_CLIENT_DATA.instance.g_b_buff_speed && Time.realtimeSinceStartup >= g_f_buff_end[1]) reset_buff_speed();
+        if (G_CLIENT_DATA.instance.g_b_buff_attack && Time.realtimeSinceStartup >= g_f_buff_end[2]) reset_buff_attack();
     }
     public void ShowRewardedAd(int a_case)
     {
@@ -66,7 +74,7 @@ public class Plugin_UnityAD : MonoBehaviour {
                         m_b_buff_def = true;
                     }
                     G_POPUP.instance.pop_notice_ok_open(G_LANGUAGE.instance.m_string_ad_view_def);
-                    Invoke("reset_buff_def", f_buff_time);
+                    g_f_buff_end[0] = Time.realtimeSinceStartup + f_buff_time;
                 }
                 else if (m_case == 1)
                 {
@@ -83,7 +91,7 @@ public class Plugin_UnityAD : MonoBehaviour {
                         m_b_buff_speed = true;
                     }
                     G_POPUP.instance.pop_notice_ok_open(G_LANGUAGE.instance.m_string_ad_view_speed);
-                    Invoke("reset_buff_speed", f_buff_time);
+                    g_f_buff_end[1] = Time.realtimeSinceStartup + f_buff_time;
                 }
                 else if (m_case == 2)
                 {
@@ -100,7 +108,7 @@ public class Plugin_UnityAD : MonoBehaviour {
                         m_b_buff_attack = true;
                     }
                     G_POPUP.instance.pop_notice_ok_open(G_LANGUAGE.instance.m_string_ad_view_attack);
-                    Invoke("reset_buff_attack", f_buff_time);
+                    g_f_buff_end[2] = Time.realtimeSinceStartup + f_buff_time;
                 }
                 else if (m_case == 3)//sausage charge
                 {

@@ -12,6 +12,7 @@ namespace UnityEngine
 		public static float deltaTime { get; internal set; }
 		public static float time { get; internal set; }
 		public static float timeScale { get; set; } = 1f;
+		public static float realtimeSinceStartup { get; internal set; }
 	}
 
 	public static class Engine
@@ -42,6 +43,7 @@ namespace UnityEngine
 			frameCount++;
 			Time.deltaTime = seconds * Time.timeScale;
 			Time.time += Time.deltaTime;
+			Time.realtimeSinceStartup += seconds;
 			SceneManager.step_loads();
 			List<MonoBehaviour> all = behaviours();
 			foreach (MonoBehaviour mb in all)
@@ -99,6 +101,7 @@ namespace UnityEngine
 			exceptions.Clear();
 			frameCount = 0;
 			Time.time = 0;
+			Time.realtimeSinceStartup = 0;
 			Time.timeScale = 1f;
 		}
 

@@ -30,6 +30,10 @@ public class AdTests : GameTest
 		c.on_punch(0);
 		Assert.Equal(30, c.m_obj_fire.m_i_power);
 
+		// After a scene change the buff is switched on again, and still ends 1800 s after the ad.
+		battle();
+		ad.on_buff_attack();
+		each_member(m => Assert.Equal(1.2f, m.m_f_powerBuff));
 		Engine.Step(1800);
 		Assert.False(G_CLIENT_DATA.instance.g_b_buff_attack);
 		Assert.False(ad.m_obj_attackBuff_rotate.activeSelf);
@@ -47,7 +51,10 @@ public class AdTests : GameTest
 		Assert.Equal(2f, Time.timeScale);
 		Assert.Equal(language_row(74, 0), notice);
 
-		Engine.Step(1800f / 2f);
+		Engine.Step(900);
+		Assert.True(ad.m_b_buff_def);
+		Assert.Equal(2f, Time.timeScale);
+		Engine.Step(900 + Engine.frame);
 		Assert.False(ad.m_b_buff_def);
 		Assert.Equal(1f, Time.timeScale);
 
