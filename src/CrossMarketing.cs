@@ -98,7 +98,7 @@ public class CrossMarketing : MonoBehaviour
         // cross 로 정보를 불러옴
         string urlStr = "http://cdn.promo.example/cross/ad.php?store=1&name=" + gameId + "&ct=82";
 
-        WWW www = new WWW(urlStr);
+        using WWW www = new WWW(urlStr);
         yield return www;
 
         if (string.IsNullOrEmpty(www.error))
@@ -106,7 +106,7 @@ public class CrossMarketing : MonoBehaviour
             // jsonData 파싱후 이미지 데이터를 wwww에서 다운
             var jsonData = JSONObject.Parse(www.text);
 
-            string errorcode = jsonData.GetString("ErrorCode");
+            string errorcode = jsonData == null ? null : jsonData.GetString("ErrorCode");
             if (!string.IsNullOrEmpty(errorcode))
             {
                 if (errorcode.Equals("1"))
@@ -182,7 +182,7 @@ public class CrossMarketing : MonoBehaviour
         else
         {
             string urlStr = "http://cdn.promo.example/cross/admin" + url;
-            WWW www = new WWW(urlStr.Replace("\\", string.Empty));
+            using WWW www = new WWW(urlStr.Replace("\\", string.Empty));
             yield return www;
 
             if (string.IsNullOrEmpty(www.error))
@@ -192,6 +192,10 @@ public class CrossMarketing : MonoBehaviour
                 {
                     imageTool.SaveTexture(cacheName, www.texture);
                 }
+            }
+            else
+            {
+                Destroy(gameObject);
             }
         }
 

@@ -220,7 +220,7 @@ namespace UnityEngine
 	}
 
 	/// <summary>A real HTTP GET; it honours the standard proxy setting (http_proxy, no_proxy).</summary>
-	public class WWW
+	public class WWW : IDisposable
 	{
 		static readonly HttpClient g_client = new HttpClient();
 		readonly Task m_task;
@@ -245,6 +245,7 @@ namespace UnityEngine
 		internal void wait() { m_task.Wait(TimeSpan.FromSeconds(30)); }
 		public string error { get { wait(); return m_error; } }
 		public string text { get { wait(); return m_bytes == null ? "" : Encoding.UTF8.GetString(m_bytes); } }
+		public void Dispose() { m_bytes = null; }
 
 		public Texture2D texture
 		{
