@@ -27,7 +27,7 @@ public class G_HTTP : MonoBehaviour {
 	}
 
 	IEnumerator play_send(string a_query, System.Action<string> a_reply) {
-		WWW www = new WWW(m_s_url + a_query);
+		using WWW www = new WWW(m_s_url + a_query);
 		yield return www;
 
 		if (!string.IsNullOrEmpty(www.error)) {
