@@ -434,8 +434,8 @@ public class M_CHARACTER : MonoBehaviour {
 		// hurt state.
 		CancelInvoke("draw_char_suffer_release");
 
-		float power = (float)a_power;
-		float def = (float)m_i_char_def * m_f_defBuff;
+		float power = a_power;
+		float def = m_i_char_def * m_f_defBuff;
 
 
 		// Both branches play the same sound, so the random roll has no effect on what is heard.
@@ -664,10 +664,10 @@ public class M_CHARACTER : MonoBehaviour {
 						{
 							m_i_critical_count = 0;
 							V_GAME.instance.on_bg_shake(1);
-							m_obj_fire.on_fire(base.gameObject.transform,(int)((float)m_i_char_power*m_f_powerBuff*m_f_skill_power_critical),m_f_attack_distance,0.2f,3); //크리티컬
+							m_obj_fire.on_fire(gameObject.transform,(int)(m_i_char_power*m_f_powerBuff*m_f_skill_power_critical),m_f_attack_distance,0.2f,3); //크리티컬
 							G_SOUND.instance.play_character_sound(5);
 						}else{
-							m_obj_fire.on_fire(base.gameObject.transform,(int)((float)m_i_char_power*m_f_powerBuff),m_f_attack_distance,0.2f,0);
+							m_obj_fire.on_fire(gameObject.transform,(int)(m_i_char_power*m_f_powerBuff),m_f_attack_distance,0.2f,0);
 							G_SOUND.instance.play_character_sound(3);
 						}
 						
@@ -677,19 +677,19 @@ public class M_CHARACTER : MonoBehaviour {
 					{
 						if(m_i_special_kind == 1)
 						{
-							m_obj_fire.on_fire(base.gameObject.transform,(int)((float)m_i_char_power*m_f_powerBuff*m_f_skill_power_up_1),m_f_attack_distance,0.2f,0);
+							m_obj_fire.on_fire(gameObject.transform,(int)(m_i_char_power*m_f_powerBuff*m_f_skill_power_up_1),m_f_attack_distance,0.2f,0);
 						}
 						else if(m_i_special_kind == 2)
 						{
-							m_obj_fire.on_fire(base.gameObject.transform,(int)((float)m_i_char_power*m_f_powerBuff*m_f_skill_power_up_2),m_f_attack_distance,0.2f,0);
+							m_obj_fire.on_fire(gameObject.transform,(int)(m_i_char_power*m_f_powerBuff*m_f_skill_power_up_2),m_f_attack_distance,0.2f,0);
 						}
 						else if(m_i_special_kind == 3)
 						{
-							m_obj_fire.on_fire(base.gameObject.transform,(int)((float)m_i_char_power*m_f_powerBuff*m_f_skill_power_up_3),m_f_attack_distance,0.2f,0);
+							m_obj_fire.on_fire(gameObject.transform,(int)(m_i_char_power*m_f_powerBuff*m_f_skill_power_up_3),m_f_attack_distance,0.2f,0);
 						}
 						else if(m_i_special_kind == 4)
 						{
-							m_obj_fire.on_fire(base.gameObject.transform,(int)((float)m_i_char_power*m_f_powerBuff*m_f_skill_power_up_4),m_f_attack_distance,0.2f,0);
+							m_obj_fire.on_fire(gameObject.transform,(int)(m_i_char_power*m_f_powerBuff*m_f_skill_power_up_4),m_f_attack_distance,0.2f,0);
 						}
 						V_GAME.instance.on_bg_shake(1);
 
@@ -785,7 +785,7 @@ public class M_CHARACTER : MonoBehaviour {
 				{
 					if(a!=G_CLIENT_DATA.instance.g_i_gamePlay_char)
 					{
-						V_GAME.instance.m_char_friend[i_friedn_no].transform.position = base.transform.position;
+						V_GAME.instance.m_char_friend[i_friedn_no].transform.position = transform.position;
 						V_GAME.instance.m_char_friend[i_friedn_no].SetActive(true);
 						V_GAME.instance.m_char_friend[i_friedn_no].GetComponent<M_CHARACTER_FRIEND>().m_i_char_no = V_GAME.instance.m_i_charList[a];
 						V_GAME.instance.m_char_friend[i_friedn_no].GetComponent<M_CHARACTER_FRIEND>().init_character();
@@ -872,7 +872,6 @@ public class M_CHARACTER : MonoBehaviour {
 	public void on_fire()
 	{
 		float eff_b = 10f;
-		float eff_1 = 7f;
 		float eff_2 = 30;
 		float eff_3 = 45;
 		float eff_4 = 60f;
@@ -905,7 +904,7 @@ public class M_CHARACTER : MonoBehaviour {
 				eff_b = eff_3;
 			}
 			
-			m_obj_fire.on_fire(base.gameObject.transform,(int)((float)m_i_char_power*m_f_powerBuff),m_f_attack_distance,eff_b,1);
+			m_obj_fire.on_fire(gameObject.transform,(int)(m_i_char_power*m_f_powerBuff),m_f_attack_distance,eff_b,1);
 			
 		}
 		else if(m_i_special_kind == 1)
@@ -950,7 +949,7 @@ public class M_CHARACTER : MonoBehaviour {
 				eff_b = eff_2;
 			}
 
-			m_obj_fire.on_fire(base.gameObject.transform,(int)((float)m_i_char_power*m_f_powerBuff*m_f_skill_power_up_1),m_f_attack_distance,eff_b,1);
+			m_obj_fire.on_fire(gameObject.transform,(int)(m_i_char_power*m_f_powerBuff*m_f_skill_power_up_1),m_f_attack_distance,eff_b,1);
 			
 		}
 		else if(m_i_special_kind == 2)
@@ -971,7 +970,7 @@ public class M_CHARACTER : MonoBehaviour {
 			}
 			
 			
-			m_obj_fire.on_fire(base.gameObject.transform,(int)((float)m_i_char_power*m_f_powerBuff*m_f_skill_power_up_2),m_f_attack_distance,eff_b,1);
+			m_obj_fire.on_fire(gameObject.transform,(int)(m_i_char_power*m_f_powerBuff*m_f_skill_power_up_2),m_f_attack_distance,eff_b,1);
 			
 		}
 		else if(m_i_special_kind == 3)
@@ -985,7 +984,7 @@ public class M_CHARACTER : MonoBehaviour {
 				eff_b = eff_4;
 			}
 			
-			m_obj_fire.on_fire(base.gameObject.transform,(int)((float)m_i_char_power*m_f_powerBuff*m_f_skill_power_up_3),m_f_attack_distance,eff_b,1);
+			m_obj_fire.on_fire(gameObject.transform,(int)(m_i_char_power*m_f_powerBuff*m_f_skill_power_up_3),m_f_attack_distance,eff_b,1);
 			
 		}
 		
@@ -1005,7 +1004,7 @@ public class M_CHARACTER : MonoBehaviour {
 				eff_b = eff_4;
 			}
 
-			m_obj_fire.on_fire(base.gameObject.transform,(int)((float)m_i_char_power*m_f_powerBuff*m_f_skill_power_up_4),m_f_attack_distance,eff_b,1);
+			m_obj_fire.on_fire(gameObject.transform,(int)(m_i_char_power*m_f_powerBuff*m_f_skill_power_up_4),m_f_attack_distance,eff_b,1);
 
 		}
 		
