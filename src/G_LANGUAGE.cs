@@ -10,7 +10,7 @@ public class G_LANGUAGE : MonoBehaviour {
 
 	//--------조작소--------//
 	private TextAsset m_txt_txtFile;
-	private string m_txt_fileFullPath;
+	private string m_txt_fileText;
 
 	public UILabel m_label_menu_char;
 	public UILabel m_label_menu_equip;
@@ -175,7 +175,7 @@ public class G_LANGUAGE : MonoBehaviour {
 		// Throws a null reference here if no "language" text asset exists under a Resources
 		// folder.
 		m_txt_txtFile = (TextAsset)Resources.Load("language");
-		m_txt_fileFullPath = m_txt_txtFile.text;  //내가 읽고자 하는 파일의 내용을 string에 Copy
+		m_txt_fileText = m_txt_txtFile.text;  //내가 읽고자 하는 파일의 내용을 string에 Copy
 	}
 	
 	
@@ -183,7 +183,7 @@ public class G_LANGUAGE : MonoBehaviour {
 		// The table is read by absolute row index, so rows must never be inserted, removed or
 		// reordered; row 0 is never read, and rows 94 to 209 are not read here. Each call
 		// re-splits the whole file, once per assignment.
-		string[] temp = m_txt_fileFullPath.Split('\n');
+		string[] temp = m_txt_fileText.Split('\n');
 
 		// Column index equals the language code: 0 Korean, 1 English, 2 Chinese. A row with fewer
 		// fields than the chosen column, or a label text containing a comma, throws or shifts

@@ -8,8 +8,8 @@ using System.Collections;
 /// scene.
 /// </summary>
 public class M_CHARACTER : MonoBehaviour {
-	float t2=0f;
-	float t2Ch2 = 0.2f;
+	float m_f_depth_time=0f;
+	float m_f_depth_interval = 0.2f;
 
 	public GameObject m_obj_char_start_effect;
 	public GameObject m_obj_char_suffer_effect;
@@ -85,11 +85,11 @@ public class M_CHARACTER : MonoBehaviour {
 	/// </summary>
 	void Update () 
 	{
-		t2+=Time.deltaTime;
-		if(t2>t2Ch2)
+		m_f_depth_time+=Time.deltaTime;
+		if(m_f_depth_time>m_f_depth_interval)
 		{
 			draw_char_char_depth();
-			t2=0f;
+			m_f_depth_time=0f;
 		}
 
 		if (G_CLIENT_DATA.instance.g_b_auto)

@@ -5,8 +5,8 @@ public class M_FILLAMOUNT : MonoBehaviour {
     public UISprite us;
     public float m_f_fillAmount;
     public float m_f_time = 15;
-    float t1;
-    float t2 = 0.1f;
+    float m_f_fill_elapsed;
+    float m_f_fill_interval = 0.1f;
     public bool m_b_death, m_special_active, m_fill_max;
     public GameObject m_obj_autoring;
 
@@ -89,11 +89,11 @@ public class M_FILLAMOUNT : MonoBehaviour {
 
         if (!m_b_death && m_special_active)
         {
-            t1 += Time.deltaTime;
-            if (t1 > t2)
+            m_f_fill_elapsed += Time.deltaTime;
+            if (m_f_fill_elapsed > m_f_fill_interval)
             {
-                draw_fill(t2);
-                t1 = 0;
+                draw_fill(m_f_fill_interval);
+                m_f_fill_elapsed = 0;
             }
         }
      
