@@ -33,7 +33,7 @@ public class PlayCoinUnityClient : MonoBehaviour
     {
     }
 
-    void LogInSuccess(string s)
+    void LogInSuccess(string email)
     {
         SceneManager.LoadScene(1);
         checkVoucher();
@@ -42,9 +42,9 @@ public class PlayCoinUnityClient : MonoBehaviour
     {
 
     }
-    void CheckVoucher(bool b,bool b2,string s)
+    void CheckVoucher(bool needsVoucherFlow,bool voucherAvailable,string missingVoucherAppId)
     {
-        if (b2)
+        if (voucherAvailable)
         {
             isVoucher = true;
         }
@@ -163,7 +163,7 @@ public class PlayCoinUnityClient : MonoBehaviour
 
     public void _dev_sendStatus(string status)
     {
-        var result = playCoinJavaObject_.Call<bool>("sendPlayStatus", new object[] { status });
+        playCoinJavaObject_.Call<bool>("sendPlayStatus", new object[] { status });
     }
 
     public void _dev_clearCredential()
@@ -249,7 +249,6 @@ public class PlayCoinUnityClient : MonoBehaviour
         var paramsSplited = parameters.Split('|');
         var isReady = paramsSplited[0] == "1";
         var status = int.Parse(paramsSplited[1]);
-        var errorMessage = paramsSplited.Length < 3 ? string.Empty : paramsSplited[2];
 
         if (onInitialDataResponsed_ != null)
         {
